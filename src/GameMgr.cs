@@ -9,6 +9,13 @@ public class GameMgr : Singleton<GameMgr>
     {
     }
 
+    // The engine starts the game here, on the boot scene's GameMgr object.
+    private void Start()
+    {
+        Scenes.Init();
+        Init();
+    }
+
     /// <summary>
     /// Audio must be ready and the debug hooks set before the home scene opens.
     /// </summary>
