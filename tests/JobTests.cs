@@ -40,15 +40,14 @@ namespace Tests
         public void HomeTapPlaysTheBeerWithItsSoundsThenOpensGameScene()
         {
             using Play play = new Play();
-            play.Do("wait 2");
-            string shown = play.Do("tap", "wait 3.5");
+            play.Do("wait 2", "tap", "wait 3.5");
             Assert.Equal(1f, (float)play.Get(play.Find("Liqueur"), "UnityEngine.UI.Image").fillAmount);
             Assert.Equal(1f, (float)play.Find("Item").transform.localScale.x);
-            shown += play.Do("wait 1.5");
+            play.Do("wait 1.5");
             Assert.Equal(new[] { "[sound] Ice5", "[sound] Punch", "[sound] Ice6", "[sound] Pass", "[screen] GameScene" },
-                (play.Log).Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("[sound]") || l == "[screen] GameScene").Take(5));
+                play.Log.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("[sound]") || l == "[screen] GameScene").Take(5));
         }
-    
+
         [Fact]
         public void GameSceneBuildsTheLevelWithItsBannerAndLabels()
         {
@@ -63,6 +62,10 @@ namespace Tests
             dynamic cups = play.Static("GlassBall", "instance").CupList;
             Assert.Equal(2, cups.Length);
             Assert.Equal(5.4f, (float)(cups[0].transform.position.y - cups[1].transform.position.y), 3);
+            // CupColor gives the two cups the palette's last two colours; CupSpeed the level's speed.
+            dynamic bottom = play.Get(play.Get(cups[1].transform.parent.gameObject, "FloorData").CupImage, "UnityEngine.UI.Image").color;
+            Assert.Equal((1f, 0.44313726f, 0.2509804f), ((float)bottom.r, (float)bottom.g, (float)bottom.b));
+            Assert.Equal(1.5f, (float)play.Static("Tuner", "PlayerCupTime"));
         }
 
         [Fact]
@@ -109,6 +112,7 @@ namespace Tests
             Assert.Equal(1, (int)db.levelList[0].retryFirstPass);
             Assert.True((bool)db.retrySessionList[0].isFail);
             Assert.Equal("End", (string)db.retrySessionList[0].reachCupTop);
+            Assert.Contains("\"isFail\":true", File.ReadLines(Path.Combine(play.Data, "analytics.jsonl")).Last());
             play.Do("wait 2");
             Assert.NotSame(ball, play.Static("GlassBall", "instance"));
             Look look = play.Look();
@@ -251,7 +255,7 @@ namespace Tests
         public void ProgressIsSavedOnQuitAndLoadedOnTheNextStart()
         {
             string data;
-            using (Play first = new Play(endless: false))
+            using (Play first = new Play(gameDb: "{\"endlessHighestScore\":5}"))
             {
                 first.ToGame();
                 first.TapWhen(true);

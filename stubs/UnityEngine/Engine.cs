@@ -163,7 +163,7 @@ namespace UnityEngine
         {
             if (routine == null || !owner.gameObject.activeInHierarchy)
             {
-                Debug.Log("Coroutine '" + name + "' couldn't be started because the game object '" + owner.name + "' is inactive!");
+                Application.Write("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!", LogType.Error);
                 return null;
             }
             Routine r = new Routine { owner = owner, name = name };
