@@ -108,6 +108,7 @@ public class GlassBallInfinity : MonoBehaviour {
         instance = this;
         keepCombo = false;
         comboCount = 0;
+        gamePoint = 0;
         Hand.SetActive(false);
         inCup = false;
         // The first landing target is the last cup of a 16-cup list. Landings decrement this index

@@ -200,6 +200,8 @@ namespace Tests
             using Play play = new Play(endless: true);
             play.ToGame();
             play.TapWhen(true);
+            play.Do("option", "wait 0.5", "prev", "wait 2.5");
+            play.TapWhen(true);
             play.TapWhen(false);
             Look look = play.Look();
             Assert.Equal(new[] { "GAME OVER", "1", "BEST: 1", "GoOn" }, look.Texts.Skip(look.Texts.Length - 4));
