@@ -16,10 +16,6 @@ public class Audios : MonoBehaviour
     public void Init()
     {
         source = GetComponent<AudioSource>();
-        if (source == null)
-        {
-            source = gameObject.AddComponent<AudioSource>();
-        }
     }
 
     public void PlaySfx(AudioClip clip)

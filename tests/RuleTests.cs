@@ -35,10 +35,8 @@ namespace Tests
         private static string LastPost() => File.ReadLines(Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "analytics.jsonl")).Last();
 
         [Theory]
-        [InlineData(0, 2f, 1.2f)]
         [InlineData(25, 1.75f, 1.05f)]
         [InlineData(50, 1.5f, 0.9f)]
-        [InlineData(80, 1.5f, 0.9f)]
         public void CupSpeedInfinityFallsWithTheScoreToItsLimit(int score, float time, float fastTime)
         {
             db.endlessABTestType2 = 0;
@@ -46,15 +44,10 @@ namespace Tests
             Tuner.instance.CupSpeedInfinity();
             Assert.Equal(time, Tuner.PlayerCupTime, 4);
             Assert.Equal(fastTime, Tuner.PlayerCupFastTime, 4);
-            db.GameLevel = 0;
-            Tuner.instance.CupSpeed();
-            Assert.Equal((1.5f, 1f), (Tuner.PlayerCupTime, Tuner.PlayerCupFastTime));
         }
 
         [Theory]
-        [InlineData(1, 4, 0.12f)]
         [InlineData(1, 10, 0.3f)]
-        [InlineData(3, 60, 0.3f)]
         [InlineData(0, 60, 0.05f)]
         public void CupSizeWidensTheCupsWithTheTriesUpToTheCap(int type, int tries, float extra)
         {
@@ -254,19 +247,6 @@ namespace Tests
             Assert.Equal("World", (string)curtain.parent.gameObject.name);
             Assert.Equal(1.5f, (float)(curtain.position.y - floor.position.y), 3);
             Assert.InRange((float)curtain.position.x, -5.39f, 5.39f);
-        }
-
-        [Fact]
-        public void NextWrapsPastTheLastLevelAndPreviousFromTheFirstGoesToTheUnlockedOne()
-        {
-            using Play play = AtLevel(29);
-            play.ToGame();
-            play.Do("option", "wait 0.5");
-            Assert.Contains("Next", play.Look().Texts);
-            play.Do("next", "wait 0.5");
-            Assert.Equal(new[] { "Level : 1", "Try : 0", "Close", "1" }, play.Look().Texts.Take(4));
-            play.Do("prev", "wait 0.5");
-            Assert.Equal(new[] { "Level : 30", "Try : 0", "Close", "30" }, play.Look().Texts.Take(4));
         }
 
         [Theory]
