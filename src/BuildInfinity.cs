@@ -131,12 +131,13 @@ public class BuildInfinity : MonoBehaviour {
 			int ThisFloorType = DecideLevel ();
 
 			// Below the seventh threshold, a type 6 after types 3-5 becomes type 2. prevCupType is
-			// set only in Tune, so this always compares against the first batch's last floor.
+			// the floor below: the previous batch's last floor, then each floor built here.
 			if (floorText <= TechMgr.Datastore.GameDb.LevelUpPoint [TechMgr.Datastore.GameDb.endlessABTestType1] [6] && ThisFloorType == 6) {
 				if (prevCupType == 3 || prevCupType == 4 || prevCupType == 5) {
 					ThisFloorType = 2;
 				}
 			}
+			prevCupType = ThisFloorType;
 
 			GameObject CurrentFloor = Instantiate (CreateLevelInfinity.instance.FloorPrefab [ThisFloorType], transform) as GameObject;
 			CurrentFloor.transform.GetComponent<FloorData> ().cupType = ThisFloorType;

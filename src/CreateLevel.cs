@@ -145,9 +145,11 @@ public class CreateLevel : MonoBehaviour
         //Move LevelBlock Prefab From Right To Left
         LevelBlock.transform.GetComponent<Image>().color = new Color(38f / 255f, 38f / 255f, 38f / 255f, 0.97f);
         LevelBlockText.transform.GetComponent<Text>().color = Color.white;
+        LevelBlockText2.transform.GetComponent<Text>().color = Color.white;
 
         LevelBlock.transform.localPosition = new Vector3(Screen.width, 0, 0);
         LevelBlockText.transform.localPosition = new Vector3(Screen.width, LevelBlockText.transform.localPosition.y, 0);
+        LevelBlockText2.transform.localPosition = new Vector3(Screen.width, LevelBlockText2.transform.localPosition.y, 0);
         LevelBlockText.transform.GetComponent<Text>().text = string.Format("LEVEL {0}", TechMgr.Datastore.GameDb.GameLevel + 1);
         LeanTween.moveLocalX(LevelBlock, 0, 0.3f).setEase(LeanTweenType.easeOutSine);
 

@@ -85,6 +85,7 @@ public class GlassBall : MonoBehaviour {
             if (Tuner.PlayerCupSize < 1.0f)
             {
                 LeanTween.scale(transform.gameObject, new Vector3(Tuner.PlayerCupSize, Tuner.PlayerCupSize, Tuner.PlayerCupSize), 0.5f).setEase(LeanTweenType.easeOutBack);
+                yield return new WaitForSeconds(0.5f);
             }
             else
             {

@@ -134,6 +134,7 @@ public class GlassBallInfinity : MonoBehaviour {
             if (Tuner.PlayerCupSize < 1.0f)
             {
                 LeanTween.scale(transform.gameObject, new Vector3(Tuner.PlayerCupSize, Tuner.PlayerCupSize, Tuner.PlayerCupSize), 0.5f).setEase(LeanTweenType.easeOutBack);
+                yield return new WaitForSeconds(0.5f);
             }
             else
             {
@@ -499,7 +500,7 @@ public class GlassBallInfinity : MonoBehaviour {
 			// parent, so it stays where it was spawned instead of following the ball. It is
 			// destroyed after 0.5 s.
 			GameObject newStarPartical = Instantiate (StarPartical, transform);
-			newStarPartical.transform.SetParent (newStarPartical.transform.parent);
+			newStarPartical.transform.SetParent (transform.parent);
 			StartCoroutine (selfDistruct (newStarPartical));
             Singleton<GameMgr>.Instance.Audios.PlaySfx(Singleton<GameMgr>.Instance.Audios.Ice[UnityEngine.Random.Range(0, 7)]);
 
@@ -523,7 +524,7 @@ public class GlassBallInfinity : MonoBehaviour {
 			// A trigger wall reflects only the horizontal speed.
 			transform.GetComponent<Rigidbody2D> ().velocity = new Vector2 (-transform.GetComponent<Rigidbody2D> ().velocity.x, transform.GetComponent<Rigidbody2D> ().velocity.y);
 			GameObject newStarPartical = Instantiate (StarPartical, transform);
-			newStarPartical.transform.SetParent (newStarPartical.transform.parent);
+			newStarPartical.transform.SetParent (transform.parent);
 			StartCoroutine (selfDistruct (newStarPartical));
             Singleton<GameMgr>.Instance.Audios.PlaySfx(Singleton<GameMgr>.Instance.Audios.TouchFloor);
 
@@ -536,7 +537,7 @@ public class GlassBallInfinity : MonoBehaviour {
             if (transform.GetComponent<Rigidbody2D>().velocity.y < 0) {
 
                 GameObject newStarPartical = Instantiate(StarPartical, transform);
-                newStarPartical.transform.SetParent(newStarPartical.transform.parent);
+                newStarPartical.transform.SetParent(transform.parent);
                 StartCoroutine(selfDistruct(newStarPartical));
                 Singleton<GameMgr>.Instance.Audios.PlaySfx(Singleton<GameMgr>.Instance.Audios.Score);
 
@@ -636,12 +637,14 @@ public class GlassBallInfinity : MonoBehaviour {
         });
 
         float animationTime = 0.7f;
+        // Taken now, because GetCombo sets comboCount to 0 right after this starts for a fly.
+        int flashCount = comboCount;
 
-		for (int a = 0;a<comboCount;a++){
-			LeanTween.color(animationCup.transform.GetComponentInParent<FloorData>().CupImage.transform.GetComponent<RectTransform>(), Color.white, animationTime/(2*comboCount));
-			yield return new WaitForSeconds(animationTime/(2*comboCount));
-			LeanTween.color(animationCup.transform.GetComponentInParent<FloorData>().CupImage.transform.GetComponent<RectTransform>(), thisColor, animationTime/(2*comboCount));
-			yield return new WaitForSeconds(animationTime/(2*comboCount));
+		for (int a = 0;a<flashCount;a++){
+			LeanTween.color(animationCup.transform.GetComponentInParent<FloorData>().CupImage.transform.GetComponent<RectTransform>(), Color.white, animationTime/(2*flashCount));
+			yield return new WaitForSeconds(animationTime/(2*flashCount));
+			LeanTween.color(animationCup.transform.GetComponentInParent<FloorData>().CupImage.transform.GetComponent<RectTransform>(), thisColor, animationTime/(2*flashCount));
+			yield return new WaitForSeconds(animationTime/(2*flashCount));
 		}
 	}
 

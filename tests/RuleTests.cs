@@ -249,6 +249,25 @@ namespace Tests
             Assert.InRange((float)curtain.position.x, -5.39f, 5.39f);
         }
 
+        [Fact]
+        public void EndlessPutsNoNarrowCupRightAboveAHighFastOrTiltedOneUpToTheLastThreshold()
+        {
+            // Row 0 of LevelUpPoint: narrow cups come in past 20, and the rule holds up to 35.
+            using Play play = new Play(endless: true, seed: 2, gameDb: "{\"preGame\":false,\"endlessABTestType1\":0,\"endlessABTestType2\":0,\"levelList\":[{}]}");
+            play.ToGame();
+            dynamic build = play.Static("BuildInfinity", "instance");
+            build.StartCoroutine(build.BuildOtherFloor());
+            play.Do("wait 0.1");
+            dynamic[] floors = Enumerable.Range(0, 16).Select(i => play.Get(build.FloorCupList[15 - i].transform.parent.gameObject, "FloorData")).ToArray();
+            int[] types = floors.Select(f => (int)f.cupType).ToArray();
+            int[] labels = floors.Select(f => int.Parse((string)play.Get(f.FloorText, "UnityEngine.UI.Text").text)).ToArray();
+            Assert.Contains(6, types);
+            for (int i = 1; i < 16; i++)
+            {
+                Assert.False(types[i] == 6 && labels[i] <= 35 && types[i - 1] >= 3 && types[i - 1] <= 5, string.Join(" ", types));
+            }
+        }
+
         [Theory]
         [InlineData(0, 46f, 0f)]
         [InlineData(3, 44f, 0f)]
