@@ -1,5 +1,4 @@
-// Stand-in for Unity's UI (UnityEngine.UI) and the two namespaces the scripts name without using
-// any of their members (UnityEngine.SceneManagement, UnityEngine.EventSystems).
+// Stand-in for Unity's UI (UnityEngine.UI).
 namespace UnityEngine.UI
 {
     public class Image : Behaviour
@@ -12,19 +11,5 @@ namespace UnityEngine.UI
     {
         public string text = string.Empty;
         public Color color = Color.white;
-    }
-}
-
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager
-    {
-    }
-}
-
-namespace UnityEngine.EventSystems
-{
-    public class EventSystem : Behaviour
-    {
     }
 }
