@@ -78,7 +78,7 @@ public class BuildFloors : MonoBehaviour {
                 }
 
                 // 生成最底層的盤，到時候圓球會停在這個盤上，也把他做成預置物
-                GameObject CurrentCocktail = Instantiate (CreateLevel.instance.CocktailFloorPrefab [cocktailType], transform) as GameObject;
+                GameObject CurrentCocktail = Instantiate (CreateLevel.instance.CocktailFloorPrefab [cocktailType], transform);
 
                 // 如果數值有固定就依其擺放，如否則程式亂數決定左右
                 if (!Tuner.instance.LevelList [TechMgr.Datastore.GameDb.GameLevel].FloorList [i].ifRandom) {
@@ -145,7 +145,7 @@ public class BuildFloors : MonoBehaviour {
 			} else {
 
                 // 開始生中間用的盤，這就不在限制只有鳳梨盤，要生甚麼盤，都由關卡決定
-				GameObject CurrentFloor = Instantiate (CreateLevel.instance.FloorPrefab [Tuner.instance.LevelList [TechMgr.Datastore.GameDb.GameLevel].FloorList [i].FloorType], transform) as GameObject;
+				GameObject CurrentFloor = Instantiate (CreateLevel.instance.FloorPrefab [Tuner.instance.LevelList [TechMgr.Datastore.GameDb.GameLevel].FloorList [i].FloorType], transform);
 
 				// 只有第一次生成時才執行
 				if (i == 1) {

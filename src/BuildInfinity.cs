@@ -38,7 +38,7 @@ public class BuildInfinity : MonoBehaviour {
 
 		// The starting floor is centred, coloured red and labelled 0, and it is never added to
 		// FloorCupList.
-		GameObject CurrentFloorFirst = Instantiate (CreateLevelInfinity.instance.FloorPrefab [0], transform) as GameObject;
+		GameObject CurrentFloorFirst = Instantiate (CreateLevelInfinity.instance.FloorPrefab [0], transform);
 		CurrentFloorFirst.transform.GetComponent<FloorData> ().Cup.transform.localPosition = new Vector3 (0, CurrentFloorFirst.transform.GetComponent<FloorData> ().Cup.transform.localPosition.y, CurrentFloorFirst.transform.GetComponent<FloorData> ().Cup.transform.localPosition.z);
 		CurrentFloorFirst.transform.GetComponent<FloorData> ().cupType = 0;
 		CurrentFloorFirst.transform.SetParent (transform.parent);
@@ -70,7 +70,7 @@ public class BuildInfinity : MonoBehaviour {
 			 
 				
 				
-			GameObject CurrentFloor = Instantiate (CreateLevelInfinity.instance.FloorPrefab [ThisFloorType], transform) as GameObject;
+			GameObject CurrentFloor = Instantiate (CreateLevelInfinity.instance.FloorPrefab [ThisFloorType], transform);
 			CurrentFloor.transform.GetComponent<FloorData> ().cupType = ThisFloorType;
 
 			CurrentFloor.transform.GetComponent<FloorData>().Cup.transform.localPosition = new Vector3(Random.Range(-100, 101) * ((Screen.width / (Screen.height / 2272f)) - CurrentFloor.transform.GetComponent<FloorData>().Cup.transform.GetComponent<RectTransform>().sizeDelta.x) / 200, CurrentFloor.transform.GetComponent<FloorData>().Cup.transform.localPosition.y, CurrentFloor.transform.GetComponent<FloorData>().Cup.transform.localPosition.z);
@@ -139,7 +139,7 @@ public class BuildInfinity : MonoBehaviour {
 			}
 			prevCupType = ThisFloorType;
 
-			GameObject CurrentFloor = Instantiate (CreateLevelInfinity.instance.FloorPrefab [ThisFloorType], transform) as GameObject;
+			GameObject CurrentFloor = Instantiate (CreateLevelInfinity.instance.FloorPrefab [ThisFloorType], transform);
 			CurrentFloor.transform.GetComponent<FloorData> ().cupType = ThisFloorType;
 			CurrentFloor.transform.GetComponent<FloorData>().Cup.transform.localPosition = new Vector3(Random.Range(-100, 101) * ((Screen.width / (Screen.height / 2272f)) - CurrentFloor.transform.GetComponent<FloorData>().Cup.transform.GetComponent<RectTransform>().sizeDelta.x) / 200, CurrentFloor.transform.GetComponent<FloorData>().Cup.transform.localPosition.y, CurrentFloor.transform.GetComponent<FloorData>().Cup.transform.localPosition.z);
 			CurrentFloor.transform.SetParent (transform.parent);

@@ -44,11 +44,11 @@ public class CupColor : MonoBehaviour
                 {
                     // Hue steps down from 1 by 1/total. For 17 colours the hues are 1, 0.94, 0.88,
                     // and so on, so no two slots share a colour.
-                    transform.GetComponent<GlassBall>().CupList[i].transform.GetComponentInParent<FloorData>().SpecialObj.transform.GetComponent<Image>().color = Color.HSVToRGB(1f - (float)colorCount / (float)(transform.GetComponent<GlassBall>().CupList.Length + highCount),0.7f, 1f);
+                    transform.GetComponent<GlassBall>().CupList[i].transform.GetComponentInParent<FloorData>().SpecialObj.transform.GetComponent<Image>().color = Color.HSVToRGB(1f - (float)colorCount / (transform.GetComponent<GlassBall>().CupList.Length + highCount),0.7f, 1f);
                     colorCount++;
                    
                 }
-                transform.GetComponent<GlassBall>().CupList[i].transform.GetComponentInParent<FloorData>().CupImage.transform.GetComponent<Image>().color = Color.HSVToRGB(1f - (float)colorCount / (float)(transform.GetComponent<GlassBall>().CupList.Length + highCount), 0.7f, 1f);
+                transform.GetComponent<GlassBall>().CupList[i].transform.GetComponentInParent<FloorData>().CupImage.transform.GetComponent<Image>().color = Color.HSVToRGB(1f - (float)colorCount / (transform.GetComponent<GlassBall>().CupList.Length + highCount), 0.7f, 1f);
                 colorCount++;
             }
         }

@@ -24,8 +24,8 @@ public class MovingCup : MonoBehaviour
         // The first leg goes to the right edge. Its time is scaled by the fraction of the track
         // left to cover, so the cup moves at the same speed as on a full leg. The screen width is
         // normalised to a 2272-unit height and divided by 200 to give world units.
-        LeanTween.moveX(transform.gameObject, (((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.MovingCupTime + GameScene.rubberBandingExtraTime) * (((float)Screen.width / ((float)Screen.height / 2272f)) - transform.GetComponent<RectTransform>().sizeDelta.x / 2f - (transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f)) / 2)) / (((float)Screen.width / ((float)Screen.height / 2272f)) - transform.GetComponent<RectTransform>().sizeDelta.x)).setEase(LeanTweenType.easeInOutSine);
-        yield return new WaitForSeconds((Tuner.MovingCupTime + GameScene.rubberBandingExtraTime) * (((float)Screen.width / ((float)Screen.height / 2272f)) - transform.GetComponent<RectTransform>().sizeDelta.x / 2f - (transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f)) / 2)) / (((float)Screen.width / ((float)Screen.height / 2272f)) - transform.GetComponent<RectTransform>().sizeDelta.x));
+        LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.MovingCupTime + GameScene.rubberBandingExtraTime) * ((Screen.width / (Screen.height / 2272f)) - transform.GetComponent<RectTransform>().sizeDelta.x / 2f - (transform.localPosition.x + (Screen.width / (Screen.height / 2272f)) / 2)) / ((Screen.width / (Screen.height / 2272f)) - transform.GetComponent<RectTransform>().sizeDelta.x)).setEase(LeanTweenType.easeInOutSine);
+        yield return new WaitForSeconds((Tuner.MovingCupTime + GameScene.rubberBandingExtraTime) * ((Screen.width / (Screen.height / 2272f)) - transform.GetComponent<RectTransform>().sizeDelta.x / 2f - (transform.localPosition.x + (Screen.width / (Screen.height / 2272f)) / 2)) / ((Screen.width / (Screen.height / 2272f)) - transform.GetComponent<RectTransform>().sizeDelta.x));
 
 
         while (true)
@@ -38,7 +38,7 @@ public class MovingCup : MonoBehaviour
             }
             if (!Stop)
             {
-                LeanTween.moveX(transform.gameObject, ((-((float)Screen.width / ((float)Screen.height / 2272f)) + transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.MovingCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.moveX(transform.gameObject, ((-(Screen.width / (Screen.height / 2272f)) + transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.MovingCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
             }
             yield return new WaitForSeconds(Tuner.MovingCupTime + GameScene.rubberBandingExtraTime);
 
@@ -49,7 +49,7 @@ public class MovingCup : MonoBehaviour
             }
             if (!Stop)
             {
-                LeanTween.moveX(transform.gameObject, (((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.MovingCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.MovingCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
             }
 
 

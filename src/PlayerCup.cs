@@ -85,8 +85,8 @@ public class PlayerCup : MonoBehaviour
             {
                 // Fast cups use PlayerCupFastTime and normal cups use PlayerCupTime. The four
                 // branches are otherwise the same.
-                LeanTween.moveX(transform.gameObject, (((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime) * ((-transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x))).setEase(LeanTweenType.easeInOutSine);
-                yield return new WaitForSeconds((Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime) * ((-transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x)));
+                LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime) * ((-transform.localPosition.x + (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x))).setEase(LeanTweenType.easeInOutSine);
+                yield return new WaitForSeconds((Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime) * ((-transform.localPosition.x + (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x)));
 
                 if (ifTilt)
                 {
@@ -108,7 +108,7 @@ public class PlayerCup : MonoBehaviour
 
                     if (!Stop)
                     {
-                        LeanTween.moveX(transform.gameObject, (-((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                        LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
                             LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
@@ -129,7 +129,7 @@ public class PlayerCup : MonoBehaviour
 
                     if (!Stop)
                     {
-                        LeanTween.moveX(transform.gameObject, (((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                        LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
                             LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
@@ -146,8 +146,8 @@ public class PlayerCup : MonoBehaviour
             }
             else
             {
-                LeanTween.moveX(transform.gameObject, (-((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime) * ((transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x))).setEase(LeanTweenType.easeInOutSine);
-                yield return new WaitForSeconds((Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime) * ((transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x)));
+                LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime) * ((transform.localPosition.x + (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x))).setEase(LeanTweenType.easeInOutSine);
+                yield return new WaitForSeconds((Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime) * ((transform.localPosition.x + (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x)));
 
 
                 if (ifTilt)
@@ -170,7 +170,7 @@ public class PlayerCup : MonoBehaviour
                         // In this branch the first tilt inside the loop matches the tilt set just
                         // before it. So on the first pass the cup does not lean against its
                         // direction of travel.
-                        LeanTween.moveX(transform.gameObject, (((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                        LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
                             LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
@@ -188,7 +188,7 @@ public class PlayerCup : MonoBehaviour
 
                     if (!Stop)
                     {
-                        LeanTween.moveX(transform.gameObject, (-((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                        LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
                             LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
@@ -207,8 +207,8 @@ public class PlayerCup : MonoBehaviour
         {
             if (toRight)
             {
-                LeanTween.moveX(transform.gameObject, (((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime) * ((-transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x))).setEase(LeanTweenType.easeInOutSine);
-                yield return new WaitForSeconds((Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime) * ((-transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x)));
+                LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime) * ((-transform.localPosition.x + (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x))).setEase(LeanTweenType.easeInOutSine);
+                yield return new WaitForSeconds((Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime) * ((-transform.localPosition.x + (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x)));
 
                 if (ifTilt)
                 {
@@ -228,7 +228,7 @@ public class PlayerCup : MonoBehaviour
 
                     if (!Stop)
                     {
-                        LeanTween.moveX(transform.gameObject, (-((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                        LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
                             LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
@@ -246,7 +246,7 @@ public class PlayerCup : MonoBehaviour
 
                     if (!Stop)
                     {
-                        LeanTween.moveX(transform.gameObject, (((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                        LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
                             LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
@@ -263,8 +263,8 @@ public class PlayerCup : MonoBehaviour
             }
             else
             {
-                LeanTween.moveX(transform.gameObject, (-((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime) * ((transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x))).setEase(LeanTweenType.easeInOutSine);
-                yield return new WaitForSeconds((Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime) * ((transform.localPosition.x + ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / ((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x)));
+                LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), (Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime) * ((transform.localPosition.x + (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x))).setEase(LeanTweenType.easeInOutSine);
+                yield return new WaitForSeconds((Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime) * ((transform.localPosition.x + (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 2f) / (Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x)));
 
 
                 if (ifTilt)
@@ -284,7 +284,7 @@ public class PlayerCup : MonoBehaviour
 
                     if (!Stop)
                     {
-                        LeanTween.moveX(transform.gameObject, (((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                        LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
                             LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
@@ -302,7 +302,7 @@ public class PlayerCup : MonoBehaviour
 
                     if (!Stop)
                     {
-                        LeanTween.moveX(transform.gameObject, (-((float)Screen.width / ((float)Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
+                        LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
                             LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
@@ -331,8 +331,8 @@ public class PlayerCup : MonoBehaviour
 
 
 
-    public static Color halfWhite = new Color((float)180 / 255, (float)180 / 255, (float)180 / 255);
-    public static Color quarterWhite = new Color((float)49 / 255, (float)49 / 255, (float)49 / 255);
+    public static Color halfWhite = new Color(180f / 255f, 180f / 255f, 180f / 255f);
+    public static Color quarterWhite = new Color(49f / 255f, 49f / 255f, 49f / 255f);
     /// <summary>
     /// The combo rainbow. Both strips fade in, then take turns sliding left: each strip jumps back
     /// to x=760 and scrolls to 0, then to −760, so the band looks like an endless loop.

@@ -71,7 +71,7 @@ public class Scenes : MonoBehaviour
     /// </summary>
     public void CloseScene<T>() where T : BaseScene
     {
-        BaseScene scene = FindObjectOfType<T>() as BaseScene;
+        BaseScene scene = FindObjectOfType<T>();
         if (scene != null)
         {
             scene.SetViewActive(false);
@@ -110,7 +110,7 @@ public class Scenes : MonoBehaviour
     /// </summary>
     private void ShowScene<T>() where T : BaseScene
     {
-        BaseScene scene = FindObjectOfType<T>() as BaseScene;
+        BaseScene scene = FindObjectOfType<T>();
         if (scene == null)
         {
             var sceneResource = Resources.Load(string.Format("Prefabs/Scenes/{0}", typeof(T).Name));
@@ -141,7 +141,7 @@ public class Scenes : MonoBehaviour
     private IEnumerator WaitPopupAnidHideSnene<T>() where T : BaseScene
     {
         yield return new WaitForEndOfFrame();
-		BaseScene scene = FindObjectOfType<T>() as BaseScene;
+		BaseScene scene = FindObjectOfType<T>();
 		if (scene == null)
 		{
 			var sceneResource = Resources.Load(string.Format("Prefabs/Scenes/{0}", typeof(T).Name));

@@ -2071,13 +2071,13 @@ public class Tuner : MonoBehaviour
 			// Below the limit the time falls linearly with score, from 2 toward 2 minus the row's
 			// reduction. For example, a limit of 100, a reduction of 0.5 and a score of 40 give 2
 			// − 0.5 × 0.4 = 1.8. At a score equal to the limit this yields the same value as the
-			// else branch, so the curve has no jump at the switch. The float casts make the ratio
+			// else branch, so the curve has no jump at the switch. The float cast makes the ratio
 			// a float division, so it grows by 1/limit per point.
-			PlayerCupTime = 2f - TechMgr.Datastore.GameDb.SpeedupReduceLimit[TechMgr.Datastore.GameDb.endlessABTestType2] * ((float)GlassBallInfinity.gamePoint / (float)TechMgr.Datastore.GameDb.SpeedupLevelLimit[TechMgr.Datastore.GameDb.endlessABTestType2]);
+			PlayerCupTime = 2f - TechMgr.Datastore.GameDb.SpeedupReduceLimit[TechMgr.Datastore.GameDb.endlessABTestType2] * ((float)GlassBallInfinity.gamePoint / TechMgr.Datastore.GameDb.SpeedupLevelLimit[TechMgr.Datastore.GameDb.endlessABTestType2]);
 			// The fast time follows the same curve, starting at 1.2 with its own reduction. Both
 			// start values equal the fields' initial values, not the per-level 1.5 and 1 that
 			// CupSpeed uses.
-			PlayerCupFastTime = 1.2f - TechMgr.Datastore.GameDb.SpeedupReduceFastWheelLimit[TechMgr.Datastore.GameDb.endlessABTestType2] * ((float)GlassBallInfinity.gamePoint / (float)TechMgr.Datastore.GameDb.SpeedupLevelLimit[TechMgr.Datastore.GameDb.endlessABTestType2]);
+			PlayerCupFastTime = 1.2f - TechMgr.Datastore.GameDb.SpeedupReduceFastWheelLimit[TechMgr.Datastore.GameDb.endlessABTestType2] * ((float)GlassBallInfinity.gamePoint / TechMgr.Datastore.GameDb.SpeedupLevelLimit[TechMgr.Datastore.GameDb.endlessABTestType2]);
 		}
 		else
 		{
@@ -2111,7 +2111,7 @@ public class Tuner : MonoBehaviour
 					// Extra width grows linearly with attempts up to the cap. With type 1 (cap 0.3
 					// over 10 tries), 4 attempts give 0.3 × 4 / 10 = 0.12, so a cup of size 1
 					// becomes 1.12 wide.
-					GameScene.rubberBandingExtraSize = rubberBandingExtraSizeMax[rubberBandingType] * (float)GameScene.attempNumber / rubberBandingMaxTry[rubberBandingType];
+					GameScene.rubberBandingExtraSize = rubberBandingExtraSizeMax[rubberBandingType] * GameScene.attempNumber / rubberBandingMaxTry[rubberBandingType];
 				}
 				else
 				{
