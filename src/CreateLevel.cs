@@ -119,10 +119,9 @@ public class CreateLevel : MonoBehaviour
                 GlassBall.instance.Hand.SetActive(false);
             }
 
-            GameObject[] array = GameObject.FindGameObjectsWithTag("Cup");
-            foreach (GameObject gameObject in array)
+            foreach (GameObject cup in GameObject.FindGameObjectsWithTag("Cup"))
             {
-                gameObject.transform.GetComponent<PlayerCup>().Stop = true;
+                cup.transform.GetComponent<PlayerCup>().Stop = true;
             }
             // Cancels every LeanTween tween in the scene, not just this level's, so tweens started
             // earlier would otherwise keep moving objects of the outgoing level.
@@ -187,10 +186,9 @@ public class CreateLevel : MonoBehaviour
                 GlassBall.instance.Hand.SetActive(false);
             }
 
-            GameObject[] array = GameObject.FindGameObjectsWithTag("Cup");
-            foreach (GameObject gameObject in array)
+            foreach (GameObject cup in GameObject.FindGameObjectsWithTag("Cup"))
             {
-                gameObject.transform.GetComponent<PlayerCup>().Stop = true;
+                cup.transform.GetComponent<PlayerCup>().Stop = true;
             }
             LeanTween.cancelAll();
             PrevLevel = CurrentLevel;

@@ -134,10 +134,9 @@ public class CreateLevelInfinity : MonoBehaviour
                 GlassBallInfinity.instance.Hand.SetActive(false);
             }
             
-            GameObject[] array = GameObject.FindGameObjectsWithTag("Cup");
-            foreach (GameObject gameObject in array)
+            foreach (GameObject cup in GameObject.FindGameObjectsWithTag("Cup"))
             {
-                gameObject.transform.GetComponent<PlayerCup>().Stop = true;
+                cup.transform.GetComponent<PlayerCup>().Stop = true;
             }
             LeanTween.cancelAll();
             PrevLevel = CurrentLevel;
@@ -177,10 +176,9 @@ public class CreateLevelInfinity : MonoBehaviour
                 GlassBall.instance.Hand.SetActive(false);
             }
 
-            GameObject[] array = GameObject.FindGameObjectsWithTag("Cup");
-            foreach (GameObject gameObject in array)
+            foreach (GameObject cup in GameObject.FindGameObjectsWithTag("Cup"))
             {
-                gameObject.transform.GetComponent<PlayerCup>().Stop = true;
+                cup.transform.GetComponent<PlayerCup>().Stop = true;
             }
             LeanTween.cancelAll();
             PrevLevel = CurrentLevel;
