@@ -50,7 +50,7 @@ public class BuildInfinity : MonoBehaviour {
 
 
 
-		for (int i = 0; i < 16; i++) {
+		for (int i = 0; i < Tuner.infinityFloorCount; i++) {
 
 			int ThisFloorType;
 			// The first four floors are always type 2; after that, type 3 and type 2 are equally
@@ -103,7 +103,7 @@ public class BuildInfinity : MonoBehaviour {
 
 			// Records the last floor's type so the next batch can avoid putting a type 6 straight
 			// after a type 3, 4 or 5.
-			if (i == 16 - 1) {
+			if (i == Tuner.infinityFloorCount - 1) {
 				prevCupType = ThisFloorType;
 			}
 		}
@@ -126,7 +126,7 @@ public class BuildInfinity : MonoBehaviour {
 		// 依據關卡盤數開始生成盤，一個生下來再生下一個
 		FloorCupList = new GameObject[Tuner.infinityFloorCount];
 
-		for (int i = 0; i < 16; i++) {
+		for (int i = 0; i < Tuner.infinityFloorCount; i++) {
 
 			int ThisFloorType = DecideLevel ();
 

@@ -35,7 +35,7 @@ public class CupColor : MonoBehaviour
         }
         yield return new WaitForEndOfFrame();
         //if too many
-        if (transform.GetComponent<GlassBall>().CupList.Length + highCount > 16)
+        if (transform.GetComponent<GlassBall>().CupList.Length + highCount > ColorList.Length)
         {
 
             for (int i = 0; i < transform.GetComponent<GlassBall>().CupList.Length; i++)

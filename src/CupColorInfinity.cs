@@ -23,7 +23,7 @@ public class CupColorInfinity : MonoBehaviour
         // Waits two frames so BuildInfinity has filled FloorCupList before it is read.
         yield return new WaitForEndOfFrame();
 
-        for (int i = 0; i < 16; i++)
+        for (int i = 0; i < Tuner.infinityFloorCount; i++)
         {
             if (BuildInfinity.instance.FloorCupList[i].transform.GetComponent<PlayerCup>().ifHigh)
             {

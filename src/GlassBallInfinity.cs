@@ -113,7 +113,7 @@ public class GlassBallInfinity : MonoBehaviour {
         inCup = false;
         // The first landing target is the last cup of a 16-cup list. Landings decrement this index
         // as the ball climbs.
-        nowCupNumber = 16;
+        nowCupNumber = Tuner.infinityFloorCount;
 
         StartCoroutine(BallBegin());
     }
@@ -400,14 +400,14 @@ public class GlassBallInfinity : MonoBehaviour {
                 }
                 else
                 {
-                    if (TheCup.transform.position.x <= BuildInfinity.instance.FloorCupList[16 + nowCupNumber-1].transform.position.x)
+                    if (TheCup.transform.position.x <= BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + nowCupNumber-1].transform.position.x)
                     {
                         TheCup.transform.GetComponent<PlayerCup>().toRight = true;
-                        nextCupType = BuildInfinity.instance.FloorCupList[16 + nowCupNumber-1].transform.GetComponentInParent<FloorData>().cupType;
+                        nextCupType = BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + nowCupNumber-1].transform.GetComponentInParent<FloorData>().cupType;
 
 
                     }
-                    nowCupNumber = 16 + nowCupNumber;
+                    nowCupNumber = Tuner.infinityFloorCount + nowCupNumber;
 
                     BuildInfinity.instance.PrevFloorCupList = CupList;
 
@@ -611,18 +611,18 @@ public class GlassBallInfinity : MonoBehaviour {
             }
             else
             {
-                BuildInfinity.instance.FloorCupList[15].transform.GetComponentInParent<FloorData>().CupImage.transform.GetComponent<Image>().color = Color.white;
+                BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].transform.GetComponentInParent<FloorData>().CupImage.transform.GetComponent<Image>().color = Color.white;
 
-                TheComboStar.transform.parent = BuildInfinity.instance.FloorCupList[15].transform;
-                if (BuildInfinity.instance.FloorCupList[15].transform.GetComponent<PlayerCup>().ifNarrow || BuildInfinity.instance.FloorCupList[15].GetComponent<PlayerCup>().ifHigh)
+                TheComboStar.transform.parent = BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].transform;
+                if (BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].transform.GetComponent<PlayerCup>().ifNarrow || BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].GetComponent<PlayerCup>().ifHigh)
                 {
-                    TheComboStar.transform.position = new Vector3(BuildInfinity.instance.FloorCupList[15].transform.position.x, BuildInfinity.instance.FloorCupList[15].transform.position.y + 0.7f, BuildInfinity.instance.FloorCupList[15].transform.position.z);
+                    TheComboStar.transform.position = new Vector3(BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].transform.position.x, BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].transform.position.y + 0.7f, BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].transform.position.z);
                 }
                 else
                 {
-                    TheComboStar.transform.position = BuildInfinity.instance.FloorCupList[15].transform.position;
+                    TheComboStar.transform.position = BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].transform.position;
                 }
-                StartCoroutine(BuildInfinity.instance.FloorCupList[15].transform.GetComponent<PlayerCup>().RainbowAni());
+                StartCoroutine(BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount - 1].transform.GetComponent<PlayerCup>().RainbowAni());
             }
 
             LeanTween.scale(TheComboStarImage, new Vector3(2f, 2f, 2f), 1f).setEase(LeanTweenType.easeOutElastic);
@@ -688,7 +688,7 @@ public class GlassBallInfinity : MonoBehaviour {
             // PrevFloorCupList, because CupList has just been swapped.
             for (int b = TheCupNumber + 1; b > TheCupNumber - Tuner.flyFloor; b--)
             {
-                if (b == 16)
+                if (b == Tuner.infinityFloorCount)
                 {
                     if (BuildInfinity.instance.PrevFloorCupList[0].transform.GetComponent<PlayerCup>().ifHigh)
                     {
@@ -704,7 +704,7 @@ public class GlassBallInfinity : MonoBehaviour {
                 }
                 else
                 {
-                    if (BuildInfinity.instance.FloorCupList[16 + b].transform.GetComponent<PlayerCup>().ifHigh)
+                    if (BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + b].transform.GetComponent<PlayerCup>().ifHigh)
                     {
                         highCount += 1;
                     }
@@ -716,7 +716,7 @@ public class GlassBallInfinity : MonoBehaviour {
             for (int b = TheCupNumber + 1; b > TheCupNumber - Tuner.flyFloor; b--)
             {
 
-                if (b == 16)
+                if (b == Tuner.infinityFloorCount)
                 {
                     if (BuildInfinity.instance.PrevFloorCupList[0].transform.GetComponent<PlayerCup>().ifHigh)
                     {
@@ -732,7 +732,7 @@ public class GlassBallInfinity : MonoBehaviour {
                 }
                 else
                 {
-                    if (BuildInfinity.instance.FloorCupList[16 + b].transform.GetComponent<PlayerCup>().ifHigh)
+                    if (BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + b].transform.GetComponent<PlayerCup>().ifHigh)
                     {
                         highCount += 1;
                     }
@@ -749,7 +749,7 @@ public class GlassBallInfinity : MonoBehaviour {
             for (int b = TheCupNumber; b > TheCupNumber - Tuner.flyFloor; b--)
             {
 
-                if (b == 16)
+                if (b == Tuner.infinityFloorCount)
                 {
                     if (BuildInfinity.instance.PrevFloorCupList[0].transform.GetComponent<PlayerCup>().ifHigh)
                     {
@@ -765,7 +765,7 @@ public class GlassBallInfinity : MonoBehaviour {
                 }
                 else
                 {
-                    if (BuildInfinity.instance.FloorCupList[16 + b].transform.GetComponent<PlayerCup>().ifHigh)
+                    if (BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + b].transform.GetComponent<PlayerCup>().ifHigh)
                     {
                         gamePoint += 1;
                     }
@@ -777,7 +777,7 @@ public class GlassBallInfinity : MonoBehaviour {
             for (int b = TheCupNumber; b > TheCupNumber - Tuner.flyFloor; b--)
             {
 
-                if (b == 16)
+                if (b == Tuner.infinityFloorCount)
                 {
                     if (BuildInfinity.instance.PrevFloorCupList[0].transform.GetComponent<PlayerCup>().ifHigh)
                     {
@@ -793,7 +793,7 @@ public class GlassBallInfinity : MonoBehaviour {
                 }
                 else
                 {
-                    if (BuildInfinity.instance.FloorCupList[16 + b].transform.GetComponent<PlayerCup>().ifHigh)
+                    if (BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + b].transform.GetComponent<PlayerCup>().ifHigh)
                     {
                         gamePoint += 1;
                     }
@@ -826,12 +826,12 @@ public class GlassBallInfinity : MonoBehaviour {
         }
         else
         {
-            BuildInfinity.instance.FloorCupList[16 + (TheCupNumber - Tuner.flyFloor)].transform.position = new Vector3(transform.position.x, BuildInfinity.instance.FloorCupList[16 + (TheCupNumber - Tuner.flyFloor)].transform.position.y, BuildInfinity.instance.FloorCupList[16 + (TheCupNumber - Tuner.flyFloor)].transform.position.z);
-            if (BuildInfinity.instance.FloorCupList[16 + (TheCupNumber - Tuner.flyFloor)].transform.GetComponent<MovingCup>() != null)
+            BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + (TheCupNumber - Tuner.flyFloor)].transform.position = new Vector3(transform.position.x, BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + (TheCupNumber - Tuner.flyFloor)].transform.position.y, BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + (TheCupNumber - Tuner.flyFloor)].transform.position.z);
+            if (BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + (TheCupNumber - Tuner.flyFloor)].transform.GetComponent<MovingCup>() != null)
             {
-                BuildInfinity.instance.FloorCupList[16 + (TheCupNumber - Tuner.flyFloor)].transform.GetComponent<MovingCup>().Stop = true;
-                BuildInfinity.instance.FloorCupList[16 + (TheCupNumber - Tuner.flyFloor)].transform.GetComponent<MovingCup>().enabled = false;
-                LeanTween.cancel(BuildInfinity.instance.FloorCupList[16 + (TheCupNumber - Tuner.flyFloor)]);
+                BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + (TheCupNumber - Tuner.flyFloor)].transform.GetComponent<MovingCup>().Stop = true;
+                BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + (TheCupNumber - Tuner.flyFloor)].transform.GetComponent<MovingCup>().enabled = false;
+                LeanTween.cancel(BuildInfinity.instance.FloorCupList[Tuner.infinityFloorCount + (TheCupNumber - Tuner.flyFloor)]);
             }
 
         }
