@@ -337,7 +337,7 @@ public class GlassBall : MonoBehaviour {
 	/// <summary>
 	/// The punch, as in GlassBallInfinity: the hand swings in, the cup kicks up and tilts, and the
 	/// ball is launched with upForce, a tilted cup adding sideways speed of sideForce times
-	/// tileAngle/90. A high cup swaps its springs, and its delay wait does not set inDelay.
+	/// tiltAngle/90. A high cup swaps its springs, and its delay wait does not set inDelay.
 	/// </summary>
 	private IEnumerator ShootAni(float upForce, float sideForce){
 		yield return new WaitForEndOfFrame();
@@ -365,9 +365,9 @@ public class GlassBall : MonoBehaviour {
 
 		if (TheCup.transform.GetComponent<PlayerCup>().ifTilt){
 			if (TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft){
-				transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (-sideForce*Tuner.tileAngle/90, upForce, 0);
+				transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (-sideForce*Tuner.tiltAngle/90, upForce, 0);
 			}else{
-				transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (sideForce*Tuner.tileAngle/90, upForce, 0);
+				transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (sideForce*Tuner.tiltAngle/90, upForce, 0);
 			}
 		}else{
 			transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, upForce, 0);
@@ -378,7 +378,7 @@ public class GlassBall : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
         if (TheCup.transform.GetComponent<PlayerCup>().ifTilt)
         {
-            LeanTween.rotateZ(TheCup, TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft ? Tuner.tileAngle : -Tuner.tileAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
+            LeanTween.rotateZ(TheCup, TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft ? Tuner.tiltAngle : -Tuner.tiltAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
         }
         else
         {

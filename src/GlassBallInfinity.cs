@@ -847,7 +847,7 @@ public class GlassBallInfinity : MonoBehaviour {
 
 	/// <summary>
 	/// Basic punch. The hand swings in, the cup kicks up and tilts, and the ball is launched with
-	/// basicBallForce. A tilted cup adds sideways speed in proportion to tileAngle/90. The hand
+	/// basicBallForce. A tilted cup adds sideways speed in proportion to tiltAngle/90. The hand
 	/// then slides out and resets. Gravity is doubled to 12 for the flight.
 	/// </summary>
 	private IEnumerator ShootBasicAni(){
@@ -881,9 +881,9 @@ public class GlassBallInfinity : MonoBehaviour {
 
 		if (TheCup.transform.GetComponent<PlayerCup>().ifTilt){
 			if (TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft){
-				transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (-Tuner.basicBallForce*Tuner.tileAngle/90, Tuner.basicBallForce, 0);
+				transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (-Tuner.basicBallForce*Tuner.tiltAngle/90, Tuner.basicBallForce, 0);
 			}else{
-				transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (Tuner.basicBallForce*Tuner.tileAngle/90, Tuner.basicBallForce, 0);
+				transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (Tuner.basicBallForce*Tuner.tiltAngle/90, Tuner.basicBallForce, 0);
 			}
 		}else{
 			transform.gameObject.GetComponent<Rigidbody2D> ().velocity = new Vector3 (0, Tuner.basicBallForce, 0);
@@ -897,11 +897,11 @@ public class GlassBallInfinity : MonoBehaviour {
         {
             if (TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft)
             {
-                LeanTween.rotateZ(TheCup, Tuner.tileAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.rotateZ(TheCup, Tuner.tiltAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
             }
             else
             {
-                LeanTween.rotateZ(TheCup, -Tuner.tileAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.rotateZ(TheCup, -Tuner.tiltAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
             }
         }
         else
@@ -956,11 +956,11 @@ public class GlassBallInfinity : MonoBehaviour {
         {
             if (TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft)
             {
-                transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(-Tuner.basicBallForce * Tuner.tileAngle / 90, Tuner.narrowBallForce, 0);
+                transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(-Tuner.basicBallForce * Tuner.tiltAngle / 90, Tuner.narrowBallForce, 0);
             }
             else
             {
-                transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(Tuner.basicBallForce * Tuner.tileAngle / 90, Tuner.narrowBallForce, 0);
+                transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(Tuner.basicBallForce * Tuner.tiltAngle / 90, Tuner.narrowBallForce, 0);
             }
         }
         else
@@ -975,11 +975,11 @@ public class GlassBallInfinity : MonoBehaviour {
         {
             if (TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft)
             {
-                LeanTween.rotateZ(TheCup, Tuner.tileAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.rotateZ(TheCup, Tuner.tiltAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
             }
             else
             {
-                LeanTween.rotateZ(TheCup, -Tuner.tileAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.rotateZ(TheCup, -Tuner.tiltAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
             }
         }
         else
@@ -1030,11 +1030,11 @@ public class GlassBallInfinity : MonoBehaviour {
         {
             if (TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft)
             {
-                transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(-Tuner.highBallForce * Tuner.tileAngle / 90, Tuner.highBallForce, 0);
+                transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(-Tuner.highBallForce * Tuner.tiltAngle / 90, Tuner.highBallForce, 0);
             }
             else
             {
-                transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(Tuner.highBallForce * Tuner.tileAngle / 90, Tuner.highBallForce, 0);
+                transform.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector3(Tuner.highBallForce * Tuner.tiltAngle / 90, Tuner.highBallForce, 0);
             }
         }
         else
@@ -1049,11 +1049,11 @@ public class GlassBallInfinity : MonoBehaviour {
         {
             if (TheCup.transform.GetComponent<PlayerCup>().ifTiltLeft)
             {
-                LeanTween.rotateZ(TheCup, Tuner.tileAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.rotateZ(TheCup, Tuner.tiltAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
             }
             else
             {
-                LeanTween.rotateZ(TheCup, -Tuner.tileAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
+                LeanTween.rotateZ(TheCup, -Tuner.tiltAngle, 0.2f).setEase(LeanTweenType.easeInOutSine);
             }
         }
         else

@@ -37,12 +37,12 @@ public class PlayerCup : MonoBehaviour
             {
                 // A tilted cup leans against its direction of travel. A negative angle leans
                 // right, which is recorded as ifTiltLeft = false.
-                LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
+                LeanTween.rotateZ(transform.gameObject, -Tuner.tiltAngle, 0.1f);
                 ifTiltLeft = false;
             }
             else
             {
-                LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
+                LeanTween.rotateZ(transform.gameObject, Tuner.tiltAngle, 0.1f);
                 ifTiltLeft = true;
             }
 
@@ -90,7 +90,7 @@ public class PlayerCup : MonoBehaviour
 
                 if (ifTilt)
                 {
-                    LeanTween.rotateZ(transform.gameObject, +Tuner.tileAngle, 0.1f);
+                    LeanTween.rotateZ(transform.gameObject, +Tuner.tiltAngle, 0.1f);
                     // The 0.05s wait after each tilt pushes the rest of the cycle back slightly.
                     // ifTiltLeft is updated only after this wait.
                     yield return new WaitForSeconds(0.05f);
@@ -111,7 +111,7 @@ public class PlayerCup : MonoBehaviour
                         LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
-                            LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
+                            LeanTween.rotateZ(transform.gameObject, Tuner.tiltAngle, 0.1f);
                             yield return new WaitForSeconds(0.05f);
                             ifTiltLeft = true;
                         }
@@ -132,7 +132,7 @@ public class PlayerCup : MonoBehaviour
                         LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
-                            LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
+                            LeanTween.rotateZ(transform.gameObject, -Tuner.tiltAngle, 0.1f);
                             yield return new WaitForSeconds(0.05f);
                             ifTiltLeft = false;
                         }
@@ -152,7 +152,7 @@ public class PlayerCup : MonoBehaviour
 
                 if (ifTilt)
                 {
-                    LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
+                    LeanTween.rotateZ(transform.gameObject, -Tuner.tiltAngle, 0.1f);
                     yield return new WaitForSeconds(0.05f);
                     ifTiltLeft = false;
                 }
@@ -173,7 +173,7 @@ public class PlayerCup : MonoBehaviour
                         LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
-                            LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
+                            LeanTween.rotateZ(transform.gameObject, -Tuner.tiltAngle, 0.1f);
                             yield return new WaitForSeconds(0.05f);
                             ifTiltLeft = false;
                         }
@@ -191,7 +191,7 @@ public class PlayerCup : MonoBehaviour
                         LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupFastTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
-                            LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
+                            LeanTween.rotateZ(transform.gameObject, Tuner.tiltAngle, 0.1f);
                             yield return new WaitForSeconds(0.05f);
                             ifTiltLeft = true;
                         }
@@ -212,7 +212,7 @@ public class PlayerCup : MonoBehaviour
 
                 if (ifTilt)
                 {
-                    LeanTween.rotateZ(transform.gameObject, +Tuner.tileAngle, 0.1f);
+                    LeanTween.rotateZ(transform.gameObject, +Tuner.tiltAngle, 0.1f);
                     yield return new WaitForSeconds(0.05f);
                     ifTiltLeft = true;
                 }
@@ -231,7 +231,7 @@ public class PlayerCup : MonoBehaviour
                         LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
-                            LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
+                            LeanTween.rotateZ(transform.gameObject, Tuner.tiltAngle, 0.1f);
                             yield return new WaitForSeconds(0.05f);
                             ifTiltLeft = true;
                         }
@@ -249,7 +249,7 @@ public class PlayerCup : MonoBehaviour
                         LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
-                            LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
+                            LeanTween.rotateZ(transform.gameObject, -Tuner.tiltAngle, 0.1f);
                             yield return new WaitForSeconds(0.05f);
                             ifTiltLeft = false;
                         }
@@ -269,7 +269,7 @@ public class PlayerCup : MonoBehaviour
 
                 if (ifTilt)
                 {
-                    LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
+                    LeanTween.rotateZ(transform.gameObject, -Tuner.tiltAngle, 0.1f);
                     yield return new WaitForSeconds(0.05f);
                     ifTiltLeft = false;
                 }
@@ -287,7 +287,7 @@ public class PlayerCup : MonoBehaviour
                         LeanTween.moveX(transform.gameObject, ((Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
-                            LeanTween.rotateZ(transform.gameObject, -Tuner.tileAngle, 0.1f);
+                            LeanTween.rotateZ(transform.gameObject, -Tuner.tiltAngle, 0.1f);
                             yield return new WaitForSeconds(0.05f);
                             ifTiltLeft = false;
                         }
@@ -305,7 +305,7 @@ public class PlayerCup : MonoBehaviour
                         LeanTween.moveX(transform.gameObject, (-(Screen.width / (Screen.height / 2272f) - transform.GetComponent<RectTransform>().sizeDelta.x) / 200f), Tuner.PlayerCupTime + GameScene.rubberBandingExtraTime).setEase(LeanTweenType.easeInOutSine);
                         if (ifTilt)
                         {
-                            LeanTween.rotateZ(transform.gameObject, Tuner.tileAngle, 0.1f);
+                            LeanTween.rotateZ(transform.gameObject, Tuner.tiltAngle, 0.1f);
                             yield return new WaitForSeconds(0.05f);
                             ifTiltLeft = true;
                         }

@@ -57,7 +57,7 @@ public class Scenes : MonoBehaviour
 	/// </summary>
 	public void PopupAndHideScene<T>() where T : BaseScene
 	{
-		StartCoroutine(WaitPopupAnidHideSnene<T>());
+		StartCoroutine(WaitPopupAndHideScene<T>());
 	}
 
     private IEnumerator WaitAndPopupScene<T>() where T : BaseScene
@@ -138,7 +138,7 @@ public class Scenes : MonoBehaviour
         }
     }
 
-    private IEnumerator WaitPopupAnidHideSnene<T>() where T : BaseScene
+    private IEnumerator WaitPopupAndHideScene<T>() where T : BaseScene
     {
         yield return new WaitForEndOfFrame();
 		BaseScene scene = FindObjectOfType<T>();

@@ -81,7 +81,7 @@ public class Tuner : MonoBehaviour
 
 	public static float PunchTime = 0.05f;
 
-	public static float tileAngle = 15f;
+	public static float tiltAngle = 15f;
 
 	public static float delayTime = 0.5f;
 
